@@ -16,6 +16,9 @@ public class Health : MonoBehaviour {
 
 	public float _currentHealth;
 	public bool destructible = true;
+
+	// Destroy is deferred, so a second hit in the same frame must not kill again.
+	private bool killed;
 	
 	/// <summary>
 	/// Returns 0 when maxHealth is not positive, avoiding a division by zero.
@@ -80,7 +83,8 @@ public class Health : MonoBehaviour {
 		_currentHealth -= amount;
 
 		// Objects that are not destructible stay alive at 0 health.
-		if (_currentHealth <= 0.0f && destructible) {
+		if (_currentHealth <= 0.0f && destructible && !killed) {
+			killed = true;
 			gameObject.SendMessage("OnKilled", SendMessageOptions.DontRequireReceiver);
 			if (deathPrefab != null) {
 				GameObject death = Instantiate(deathPrefab) as GameObject;

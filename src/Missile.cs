@@ -10,7 +10,7 @@ public class Missile : Projectile {
 	// Use this for initialization
 	void Start () {
 		// A random whole-degree yaw from -30 to 29 spreads missiles at launch.
-		transform.Rotate(transform.up, Random.Range(-30, 30));
+		transform.Rotate(Vector3.up, Random.Range(-30, 30));
 	}
 
 	public override void Update () {

@@ -15,7 +15,7 @@ public class Rotate : MonoBehaviour {
 		if (axis.magnitude == 0f) {
 			axis = Vector3.up;
 		}
-		// A unit axis makes the speed exactly 360 / period degrees per second.
+		// The turn is about this axis at 360 / period degrees per second.
 		if (axis.magnitude != 1f) {
 			axis = axis.normalized;
 		}
@@ -26,6 +26,6 @@ public class Rotate : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.Rotate(axis * Time.deltaTime * (360.0f / period));
+		transform.Rotate(axis, Time.deltaTime * (360.0f / period));
 	}
 }

@@ -76,6 +76,12 @@ public class CombatTests : SceneTest {
 		Assert.True(stray != null);
 		Run(0.2f);
 		Assert.True(stray == null);
+
+		// The launch spread is a yaw about the missile's own up, however it was launched.
+		Quaternion launch = Quaternion.LookRotation(new Vector3(1, 1, 0));
+		GameObject[] spread = Enumerable.Range(0, 3).Select(i => (GameObject) Object.Instantiate(prefab.gameObject, Vector3.zero, launch)).ToArray();
+		Run(STEP);
+		Assert.All(spread, m => Assert.Equal(1.0f, Vector3.Dot(m.transform.up, launch * Vector3.up), 3));
 	}
 
 	class Mortal : MonoBehaviour {
@@ -98,9 +104,11 @@ public class CombatTests : SceneTest {
 		health.Repair(100);
 		Assert.Equal(20, health.CurrentHealth);
 		Assert.Equal(20, health.Damage(30));
+		Assert.Equal(0, health.Damage(5));
 		Assert.True(mortal.killed);
 		Run(STEP);
 		Assert.True(health == null);
+		Assert.Equal(1, Count<Light>());
 		Assert.Equal(new Vector3(3, 4, 0), ((Light) GameObject.FindObjectOfType(typeof(Light))).transform.position);
 	}
 
@@ -166,9 +174,16 @@ public class CombatTests : SceneTest {
 	public void RotateTurns360DegreesEachPeriod () {
 		Rotate rotate = Make("Moon").AddComponent<Rotate>();
 		rotate.period = 2;
+		Rotate tilted = Make("Ring").AddComponent<Rotate>();
+		tilted.period = 2;
+		tilted.axis = new Vector3(1, 1, 0);
 		Run(0.5f);
 		Vector3 forward = rotate.transform.forward;
 		Assert.Equal(1.0f, forward.x, 3);
 		Assert.Equal(0.0f, forward.z, 3);
+		// A quarter turn about the diagonal axis leaves forward square to it.
+		Vector3 tiltedForward = tilted.transform.forward;
+		Assert.Equal(0.0f, tiltedForward.z, 3);
+		Assert.Equal(-tiltedForward.x, tiltedForward.y, 3);
 	}
 }
