@@ -56,9 +56,8 @@ public class Missile : Projectile {
 			Transform targetTransform = c.transform;
 
 			Vector3 targetDir = targetTransform.position - transform.position;
-			// Converts degrees per second to radians for this frame; 57.29578 is degrees per
-			// radian.
-			float step = turnRate / 57.29578f * Time.deltaTime;
+			// Converts degrees per second to radians for this frame.
+			float step = turnRate / Mathf.Rad2Deg * Time.deltaTime;
 			Vector3 newDir = Vector3.RotateTowards(transform.forward, targetDir, step, 0);
 
 			transform.rotation = Quaternion.LookRotation(newDir);

@@ -157,7 +157,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public const float PI = MathF.PI;
 		public const float Deg2Rad = PI / 180.0f;
-		public const float Rad2Deg = 180.0f / PI;
+		public const float Rad2Deg = 1.0f / Deg2Rad;
 
 		public static float Lerp (float a, float b, float t) {
 			return a + (b - a) * Math.Clamp(t, 0.0f, 1.0f);
