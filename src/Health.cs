@@ -26,7 +26,7 @@ public class Health : MonoBehaviour {
 	public float HealthPercent {
 		get {
 			if (maxHealth > 0) {
-				return _currentHealth / (float) maxHealth;
+				return _currentHealth / maxHealth;
 			}
 			return 0.0f;
 		}
